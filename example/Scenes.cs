@@ -1,0 +1,36 @@
+// The scenes of ../shared/jobs.md, built in code as the engine would load them: GameObjects, their
+// components and the fields a scene sets. The example and the tests both build them here.
+using UnityEngine;
+
+public static class Scenes
+{
+	// Pair (Rigidbody, StickyParent) with BallA (sticky) and BallB (bouncy), both tagged Player.
+	public static (StickyParent pair, NewSticky a, NewSticky b) Pair()
+	{
+		GameObject pair = new GameObject("Pair");
+		pair.AddComponent<Rigidbody>();
+		PhysicMaterial bouncy = new PhysicMaterial { name = "bouncy" };
+		AudioClip stick = new AudioClip { name = "stick" }, bounce = new AudioClip { name = "bounce" };
+		NewSticky[] balls = new NewSticky[2];
+		for (int i = 0; i < 2; i++)
+		{
+			GameObject ball = Place(i == 0 ? "BallA" : "BallB", new Vector3(i * 2 - 1, 0, 0), pair.transform);
+			ball.tag = "Player";
+			ball.AddComponent<Collider>();
+			balls[i] = ball.AddComponent<NewSticky>();
+			balls[i].sticky = i == 0;
+			balls[i].physics_material = bouncy;
+			balls[i].stick = stick;
+			balls[i].bounce = bounce;
+		}
+		return (pair.AddComponent<StickyParent>(), balls[0], balls[1]);
+	}
+
+	static GameObject Place(string name, Vector3 localPosition, Transform parent = null)
+	{
+		GameObject thing = new GameObject(name);
+		thing.transform.parent = parent;
+		thing.transform.localPosition = localPosition;
+		return thing;
+	}
+}
