@@ -10,16 +10,67 @@ public static class Program
 	public static void Main()
 	{
 		var (pair, a, b) = Scenes.Pair();
+		Collider wall = Scenes.Wall();
 		Engine.Frame(dt);
 		Console.WriteLine("J1 partners found: " + (a.other == b && b.other == a) + "; speed " + NewSticky.speed);
 		Console.WriteLine("J1 materials: A " + Name(a.collider.material) + ", B " + Name(b.collider.material));
 		Console.WriteLine("J1 torques on Pair: " + Torques(pair));
+
+		pair.SendMessage("OnCollisionEnter", Scenes.Hit(a.collider, wall));
+		HingeJoint hinge = pair.hingeJoint;
+		Console.WriteLine("J2 A stuck: " + a.stuck + "; hinge anchor " + hinge.anchor + ", axis " + hinge.axis + ", useMotor " + hinge.useMotor
+			+ ", force " + hinge.motor.force + ", target " + hinge.motor.targetVelocity + ", connected body " + Name(hinge.connectedBody));
+		pair.SendMessage("OnCollisionEnter", Scenes.Hit(b.collider, wall));
+		pair.SendMessage("OnCollisionEnter", Scenes.Hit(a.collider, wall));
+		Engine.Frame(dt);
+		Console.WriteLine("J2 after B's bounce, A's second contact and a frame: hinges " + pair.gameObject.GetComponents(typeof(HingeJoint)).Length + ", torques " + Torques(pair));
+
+		pair.rigidbody.angularVelocity = new Vector3(0, 0, -3);
+		Console.WriteLine("J3 Jump with A stuck prints the speed:");
+		Engine.Frame(dt, "Jump");
+		Console.WriteLine("J3 A " + Role(a) + "; B " + Role(b) + "; hinge " + Name(pair.hingeJoint) + "; torques " + Torques(pair) + "; spin " + pair.rigidbody.angularVelocity);
+
+		pair.rigidbody.angularVelocity = new Vector3(0, 0, 2);
+		Engine.Frame(dt);
+		Console.WriteLine("J4 spin +z: torques " + Torques(pair));
+		pair.SendMessage("OnCollisionEnter", Scenes.Hit(b.collider, wall));
+		Engine.Frame(dt);
+		Console.WriteLine("J4 spin +z with B stuck: motor target " + pair.hingeJoint.motor.targetVelocity.ToString("0.##"));
+		pair.rigidbody.angularVelocity = new Vector3(0, 0, -2);
+		pair.transform.position = new Vector3(4, 0, 2);
+		pair.transform.rotation = new Quaternion(0.1f, 0.1f, 0.7f, 0.7f);
+		for (int i = 0; i < 30; i++)
+			Engine.Frame(dt);
+		Console.WriteLine("J4 spin -z, half a second later: motor target " + pair.hingeJoint.motor.targetVelocity.ToString("0.##") + ", speed " + NewSticky.speed.ToString("0.##"));
+		Quaternion turn = pair.transform.rotation;
+		Console.WriteLine("J4 Pair at " + pair.transform.position + ", rotation x " + turn.x + " y " + turn.y + " z " + turn.z + "; stuck B keeps rotation z " + b.transform.rotation.z);
+
+		Engine.Reset();
+		(pair, a, b) = Scenes.Pair();
+		wall = Scenes.Wall();
+		Engine.Frame(dt);
+		pair.SendMessage("OnCollisionEnter", Scenes.Hit(a.collider, wall));
+		Engine.Frame(dt);
+		pair.SendMessage("DisableBoth");
+		Engine.Frame(dt);
+		Console.WriteLine("J5 disabled: A " + Role(a) + "; hinge " + Name(pair.hingeJoint) + "; torques " + Torques(pair));
+		pair.SendMessage("OnCollisionEnter", Scenes.Hit(a.collider, wall));
+		Console.WriteLine("J5 a collision while disabled: A " + Role(a) + "; hinge " + Name(pair.hingeJoint));
+		pair.SendMessage("EnableBoth");
+		pair.SendMessage("OnCollisionEnter", Scenes.Hit(a.collider, wall));
+		Console.WriteLine("J5 enabled again: A " + Role(a) + "; hinge " + Name(pair.hingeJoint));
 	}
 
-	static string Name(UnityEngine.Object thing) { return thing ? thing.name : "null"; }
+	static string Name(UnityEngine.Object thing) { return thing ? thing.name ?? "present" : "none"; }
+
+	static string Role(NewSticky ball)
+	{
+		return (ball.sticky ? "sticky" : "bouncy") + (ball.stuck ? " and stuck" : "") + ", material " + Name(ball.collider.material);
+	}
 
 	static string Torques(Component pair)
 	{
-		return string.Join(" ", Array.ConvertAll(pair.gameObject.GetComponents(typeof(ConstantForce)), f => ((ConstantForce)f).torque.ToString()));
+		Component[] forces = pair.gameObject.GetComponents(typeof(ConstantForce));
+		return forces.Length == 0 ? "none" : string.Join(" ", Array.ConvertAll(forces, f => ((ConstantForce)f).torque.ToString()));
 	}
 }

@@ -26,6 +26,18 @@ public static class Scenes
 		return (pair.AddComponent<StickyParent>(), balls[0], balls[1]);
 	}
 
+	// A wall: a Collider and no Rigidbody.
+	public static Collider Wall()
+	{
+		return new GameObject("Wall").AddComponent<Collider>();
+	}
+
+	// A collision as the physics engine reports it to the body whose collider touched the other.
+	public static Collision Hit(Collider self, Collider other)
+	{
+		return new Collision { rigidbody = other.rigidbody, transform = other.transform, contacts = new[] { new ContactPoint { thisCollider = self, otherCollider = other } } };
+	}
+
 	static GameObject Place(string name, Vector3 localPosition, Transform parent = null)
 	{
 		GameObject thing = new GameObject(name);
