@@ -59,9 +59,37 @@ public static class Program
 		pair.SendMessage("EnableBoth");
 		pair.SendMessage("OnCollisionEnter", Scenes.Hit(a.collider, wall));
 		Console.WriteLine("J5 enabled again: A " + Role(a) + "; hinge " + Name(pair.hingeJoint));
+
+		Engine.Reset();
+		var (ball, floor) = Scenes.OldPair();
+		Engine.Frame(dt);
+		Sticky clone = ball.other;
+		Console.WriteLine("J6 clone at " + clone.transform.position + ", sticky " + clone.sticky + ", partners " + (clone.other == ball)
+			+ "; ball's FixedJoint connects the clone " + (((Joint)ball.GetComponent(typeof(FixedJoint))).connectedBody == clone.rigidbody)
+			+ ", clone's FixedJoint " + Name(clone.GetComponent(typeof(FixedJoint))));
+		ball.SendMessage("OnCollisionEnter", Scenes.Hit(ball.collider, floor));
+		Engine.Frame(dt);
+		Console.WriteLine("J6 latched: FixedJoint " + Name(ball.GetComponent(typeof(FixedJoint))) + ", hinge connects the clone " + (ball.hingeJoint.connectedBody == clone.rigidbody)
+			+ ", gravity " + ball.rigidbody.useGravity + ", markers on the floor " + Children(floor));
+		floor.transform.position = new Vector3(0, 2, 0);
+		Engine.Frame(dt);
+		Console.WriteLine("J6 floor moved up 3: ball at " + ball.transform.position + ", clone at " + clone.transform.position
+			+ ", " + (clone.transform.position - ball.transform.position).magnitude.ToString("0.##") + " apart");
+		clone.rigidbody.velocity = new Vector3(2, 1, 0);
+		Engine.Frame(dt, "Jump");
+		Console.WriteLine("J6 Jump: ball velocity " + ball.rigidbody.velocity + ", sticky " + ball.sticky + ", hinge " + Name(ball.hingeJoint) + ", gravity " + ball.rigidbody.useGravity
+			+ ", markers on the floor " + Children(floor) + "; clone sticky " + clone.sticky + ", its FixedJoint connects the ball " + (((Joint)clone.GetComponent(typeof(FixedJoint))).connectedBody == ball.rigidbody));
 	}
 
 	static string Name(UnityEngine.Object thing) { return thing ? thing.name ?? "present" : "none"; }
+
+	static int Children(Component thing)
+	{
+		int count = 0;
+		foreach (Transform child in thing.transform)
+			count++;
+		return count;
+	}
 
 	static string Role(NewSticky ball)
 	{

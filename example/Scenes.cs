@@ -38,6 +38,19 @@ public static class Scenes
 		return new Collision { rigidbody = other.rigidbody, transform = other.transform, contacts = new[] { new ContactPoint { thisCollider = self, otherCollider = other } } };
 	}
 
+	// The older pair's ball (Collider, Rigidbody, FixedJoint, Sticky with a contact prefab) and a Floor.
+	public static (Sticky ball, Collider floor) OldPair()
+	{
+		GameObject ball = new GameObject("Ball");
+		ball.AddComponent<Collider>();
+		ball.AddComponent<Rigidbody>();
+		ball.AddComponent<FixedJoint>();
+		Sticky sticky = ball.AddComponent<Sticky>();
+		sticky.physics_material = new PhysicMaterial { name = "bouncy" };
+		sticky.contact_prefab = new GameObject("Contact").transform;
+		return (sticky, Place("Floor", new Vector3(0, -1, 0)).AddComponent<Collider>());
+	}
+
 	static GameObject Place(string name, Vector3 localPosition, Transform parent = null)
 	{
 		GameObject thing = new GameObject(name);
