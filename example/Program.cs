@@ -79,6 +79,46 @@ public static class Program
 		Engine.Frame(dt, "Jump");
 		Console.WriteLine("J6 Jump: ball velocity " + ball.rigidbody.velocity + ", sticky " + ball.sticky + ", hinge " + Name(ball.hingeJoint) + ", gravity " + ball.rigidbody.useGravity
 			+ ", markers on the floor " + Children(floor) + "; clone sticky " + clone.sticky + ", its FixedJoint connects the ball " + (((Joint)clone.GetComponent(typeof(FixedJoint))).connectedBody == ball.rigidbody));
+
+		Engine.Reset();
+		RespawnPit pit = Scenes.Pit();
+		(pair, a, b) = Scenes.Pair();
+		Engine.Frame(dt);
+		pair.rigidbody.velocity = new Vector3(3, 4, 0);
+		pair.rigidbody.angularVelocity = new Vector3(0, 0, -6);
+		pit.SendMessage("OnTriggerEnter", a.collider);
+		Console.WriteLine("J7 BallA in the pit: Pair at " + pair.transform.position + ", velocity " + pair.rigidbody.velocity + ", spin " + pair.rigidbody.angularVelocity);
+
+		Engine.Reset();
+		RotateLovers lovers = Scenes.Lovers();
+		Transform center = lovers.ballCenter;
+		lovers.StartCoroutine(lovers.Alive(new Vector3(2, 3, 0)));
+		Console.WriteLine("J8 pinned at once at " + center.position);
+		center.position = new Vector3(7, 7, 0);
+		Engine.Frame(dt);
+		Console.WriteLine("J8 moved to (7, 7, 0), a frame later at " + center.position);
+		center.rigidbody.velocity = center.rigidbody.angularVelocity = new Vector3(1, 1, 1);
+		lovers.DieAgain();
+		center.position = new Vector3(7, 7, 0);
+		Engine.Frame(dt);
+		Console.WriteLine("J8 released: velocity " + center.rigidbody.velocity + ", spin " + center.rigidbody.angularVelocity + "; moved to (7, 7, 0), a frame later at " + center.position);
+
+		Engine.Reset();
+		ScaleMe[] scaled = { Scenes.Scaled(1), Scenes.Scaled(0.5f) };
+		int[] steps = new int[2];
+		for (int frame = 0; frame < 60; frame++)
+		{
+			Vector3[] before = Array.ConvertAll(scaled, s => s.transform.localScale);
+			Engine.Frame(dt);
+			for (int i = 0; i < 2; i++)
+				if (!scaled[i].transform.localScale.Equals(before[i]))
+					steps[i]++;
+			if (frame == 0)
+				Console.WriteLine("J9 after the first frame: scale " + scaled[0].transform.localScale + " and " + scaled[1].transform.localScale);
+		}
+		for (int i = 0; i < 2; i++)
+			Console.WriteLine("J9 " + (i == 0 ? "shrinking" : "growing") + " object stopped at scale " + scaled[i].transform.localScale
+				+ ", magnitude " + scaled[i].transform.localScale.magnitude.ToString("0.###") + ", after " + steps[i] + " steps");
 	}
 
 	static string Name(UnityEngine.Object thing) { return thing ? thing.name ?? "present" : "none"; }

@@ -51,6 +51,30 @@ public static class Scenes
 		return (sticky, Place("Floor", new Vector3(0, -1, 0)).AddComponent<Collider>());
 	}
 
+	// Spawn at (0,10,0) > PitHolder > Pit with the RespawnPit.
+	public static RespawnPit Pit()
+	{
+		Transform spawn = Place("Spawn", new Vector3(0, 10, 0)).transform;
+		return Place("Pit", Vector3.zero, Place("PitHolder", Vector3.zero, spawn).transform).AddComponent<RespawnPit>();
+	}
+
+	// The lovers' script and the ball with a Rigidbody that it pins.
+	public static RotateLovers Lovers()
+	{
+		RotateLovers lovers = new GameObject("Lovers").AddComponent<RotateLovers>();
+		lovers.ballCenter = new GameObject("BallCenter").transform;
+		lovers.ballCenter.gameObject.AddComponent<Rigidbody>();
+		return lovers;
+	}
+
+	// An object of the given uniform scale with a ScaleMe.
+	public static ScaleMe Scaled(float scale)
+	{
+		ScaleMe scaled = new GameObject("Scaled").AddComponent<ScaleMe>();
+		scaled.transform.localScale = new Vector3(scale, scale, scale);
+		return scaled;
+	}
+
 	static GameObject Place(string name, Vector3 localPosition, Transform parent = null)
 	{
 		GameObject thing = new GameObject(name);
