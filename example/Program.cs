@@ -119,6 +119,24 @@ public static class Program
 		for (int i = 0; i < 2; i++)
 			Console.WriteLine("J9 " + (i == 0 ? "shrinking" : "growing") + " object stopped at scale " + scaled[i].transform.localScale
 				+ ", magnitude " + scaled[i].transform.localScale.magnitude.ToString("0.###") + ", after " + steps[i] + " steps");
+
+		foreach (string job in new[] { "J10", "J11" })
+		{
+			Engine.Reset();
+			Transform[] sides = job == "J10" ? Array.ConvertAll(Scenes.MeshSpurt().objects, side => side.transform) : Scenes.ColourSpurt().mats;
+			for (int press = 1; press <= 2; press++)
+			{
+				Engine.Frame(dt, "Jump");
+				foreach (Transform side in sides)
+				{
+					string bursts = "";
+					foreach (Transform burst in side)
+						bursts += "; " + burst.gameObject.name + " burst at " + burst.position + " moving " + burst.particleEmitter.worldVelocity;
+					Console.WriteLine(job + " Jump " + press + ": " + side.gameObject.name + " " + side.gameObject.GetComponent<MeshFilter>().mesh.name
+						+ " and " + (side.renderer.material.color.g == 1 ? "green" : "purple") + bursts);
+				}
+			}
+		}
 	}
 
 	static string Name(UnityEngine.Object thing) { return thing ? thing.name ?? "present" : "none"; }

@@ -1,5 +1,6 @@
 // The scenes of ../shared/jobs.md, built in code as the engine would load them: GameObjects, their
 // components and the fields a scene sets. The example and the tests both build them here.
+using System;
 using UnityEngine;
 
 public static class Scenes
@@ -73,6 +74,42 @@ public static class Scenes
 		ScaleMe scaled = new GameObject("Scaled").AddComponent<ScaleMe>();
 		scaled.transform.localScale = new Vector3(scale, scale, scale);
 		return scaled;
+	}
+
+	// SwitchMeshAndSpurt at the origin with Left and Right as its objects.
+	public static SwitchMeshAndSpurt MeshSpurt()
+	{
+		var (sides, looker, green, purple) = Looks();
+		SwitchMeshAndSpurt spurt = new GameObject("Spurt").AddComponent<SwitchMeshAndSpurt>();
+		(spurt.objects, spurt.looker, spurt.greenParticles, spurt.purpleParticles) = (Array.ConvertAll(sides, side => side.gameObject), looker, green, purple);
+		return spurt;
+	}
+
+	// SwitchandSpurt at the origin with Left and Right as its mats.
+	public static SwitchandSpurt ColourSpurt()
+	{
+		SwitchandSpurt spurt = new GameObject("Spurt").AddComponent<SwitchandSpurt>();
+		(spurt.mats, spurt.looker, spurt.greenParticles, spurt.purpleParticles) = Looks();
+		return spurt;
+	}
+
+	// Left at (-10,0,0), round and green; Right at (10,0,0), spiky and purple; a looker; two particle prefabs.
+	static (Transform[] sides, Transform looker, Transform green, Transform purple) Looks()
+	{
+		Transform[] sides = new Transform[2];
+		for (int i = 0; i < 2; i++)
+		{
+			GameObject side = Place(i == 0 ? "Left" : "Right", new Vector3(i * 20 - 10, 0, 0));
+			side.AddComponent<MeshFilter>().mesh = new Mesh { name = i == 0 ? "round" : "spiky" };
+			side.AddComponent<Renderer>().material = new Material { color = i == 0 ? new Color(0, 1, 0) : new Color(0.5f, 0, 0.5f) };
+			sides[i] = side.transform;
+		}
+		return (sides, new GameObject("Looker").transform, Particles("Green"), Particles("Purple"));
+	}
+
+	static Transform Particles(string name)
+	{
+		return new GameObject(name).AddComponent<ParticleEmitter>().transform;
 	}
 
 	static GameObject Place(string name, Vector3 localPosition, Transform parent = null)
