@@ -9,6 +9,16 @@ public static class Program
 
 	public static void Main()
 	{
+		foreach (Action job in new Action[] { BallPair, ControlOffAndOn, OlderPair, Pit, Lovers, Scaling, MeshesAndColours, Colours })
+		{
+			Engine.Reset();
+			job();
+		}
+	}
+
+	// J1-J4: the pair starts, latches and bounces, switches on Jump, and its spin follows its direction.
+	static void BallPair()
+	{
 		var (pair, a, b) = Scenes.Pair();
 		Collider wall = Scenes.Wall();
 		Engine.Frame(dt);
@@ -44,10 +54,13 @@ public static class Program
 		Console.WriteLine("J4 spin -z, half a second later: motor target " + pair.hingeJoint.motor.targetVelocity.ToString("0.##") + ", speed " + NewSticky.speed.ToString("0.##"));
 		Quaternion turn = pair.transform.rotation;
 		Console.WriteLine("J4 Pair at " + pair.transform.position + ", rotation x " + turn.x + " y " + turn.y + " z " + turn.z + "; stuck B keeps rotation z " + b.transform.rotation.z);
+	}
 
-		Engine.Reset();
-		(pair, a, b) = Scenes.Pair();
-		wall = Scenes.Wall();
+	// J5: control off and on.
+	static void ControlOffAndOn()
+	{
+		var (pair, a, b) = Scenes.Pair();
+		Collider wall = Scenes.Wall();
 		Engine.Frame(dt);
 		pair.SendMessage("OnCollisionEnter", Scenes.Hit(a.collider, wall));
 		Engine.Frame(dt);
@@ -59,8 +72,11 @@ public static class Program
 		pair.SendMessage("EnableBoth");
 		pair.SendMessage("OnCollisionEnter", Scenes.Hit(a.collider, wall));
 		Console.WriteLine("J5 enabled again: A " + Role(a) + "; hinge " + Name(pair.hingeJoint));
+	}
 
-		Engine.Reset();
+	// J6: the older pair.
+	static void OlderPair()
+	{
 		var (ball, floor) = Scenes.OldPair();
 		Engine.Frame(dt);
 		Sticky clone = ball.other;
@@ -79,17 +95,23 @@ public static class Program
 		Engine.Frame(dt, "Jump");
 		Console.WriteLine("J6 Jump: ball velocity " + ball.rigidbody.velocity + ", sticky " + ball.sticky + ", hinge " + Name(ball.hingeJoint) + ", gravity " + ball.rigidbody.useGravity
 			+ ", markers on the floor " + Children(floor) + "; clone sticky " + clone.sticky + ", its FixedJoint connects the ball " + (((Joint)clone.GetComponent(typeof(FixedJoint))).connectedBody == ball.rigidbody));
+	}
 
-		Engine.Reset();
+	// J7: the respawn pit.
+	static void Pit()
+	{
 		RespawnPit pit = Scenes.Pit();
-		(pair, a, b) = Scenes.Pair();
+		var (pair, a, _) = Scenes.Pair();
 		Engine.Frame(dt);
 		pair.rigidbody.velocity = new Vector3(3, 4, 0);
 		pair.rigidbody.angularVelocity = new Vector3(0, 0, -6);
 		pit.SendMessage("OnTriggerEnter", a.collider);
 		Console.WriteLine("J7 BallA in the pit: Pair at " + pair.transform.position + ", velocity " + pair.rigidbody.velocity + ", spin " + pair.rigidbody.angularVelocity);
+	}
 
-		Engine.Reset();
+	// J8: the lovers' ball pinned and released.
+	static void Lovers()
+	{
 		RotateLovers lovers = Scenes.Lovers();
 		Transform center = lovers.ballCenter;
 		lovers.StartCoroutine(lovers.Alive(new Vector3(2, 3, 0)));
@@ -102,8 +124,11 @@ public static class Program
 		center.position = new Vector3(7, 7, 0);
 		Engine.Frame(dt);
 		Console.WriteLine("J8 released: velocity " + center.rigidbody.velocity + ", spin " + center.rigidbody.angularVelocity + "; moved to (7, 7, 0), a frame later at " + center.position);
+	}
 
-		Engine.Reset();
+	// J9: ScaleMe shrinks or grows.
+	static void Scaling()
+	{
 		ScaleMe[] scaled = { Scenes.Scaled(1), Scenes.Scaled(0.5f) };
 		int[] steps = new int[2];
 		for (int frame = 0; frame < 60; frame++)
@@ -119,22 +144,32 @@ public static class Program
 		for (int i = 0; i < 2; i++)
 			Console.WriteLine("J9 " + (i == 0 ? "shrinking" : "growing") + " object stopped at scale " + scaled[i].transform.localScale
 				+ ", magnitude " + scaled[i].transform.localScale.magnitude.ToString("0.###") + ", after " + steps[i] + " steps");
+	}
 
-		foreach (string job in new[] { "J10", "J11" })
+	// J10: Jump swaps meshes and colours and spurts particles.
+	static void MeshesAndColours()
+	{
+		TwoPresses("J10", Array.ConvertAll(Scenes.MeshSpurt().objects, side => side.transform));
+	}
+
+	// J11: Jump swaps colours and spurts particles, through the Boo and UnityScript runtimes.
+	static void Colours()
+	{
+		TwoPresses("J11", Scenes.ColourSpurt().mats);
+	}
+
+	static void TwoPresses(string job, Transform[] sides)
+	{
+		for (int press = 1; press <= 2; press++)
 		{
-			Engine.Reset();
-			Transform[] sides = job == "J10" ? Array.ConvertAll(Scenes.MeshSpurt().objects, side => side.transform) : Scenes.ColourSpurt().mats;
-			for (int press = 1; press <= 2; press++)
+			Engine.Frame(dt, "Jump");
+			foreach (Transform side in sides)
 			{
-				Engine.Frame(dt, "Jump");
-				foreach (Transform side in sides)
-				{
-					string bursts = "";
-					foreach (Transform burst in side)
-						bursts += "; " + burst.gameObject.name + " burst at " + burst.position + " moving " + burst.particleEmitter.worldVelocity;
-					Console.WriteLine(job + " Jump " + press + ": " + side.gameObject.name + " " + side.gameObject.GetComponent<MeshFilter>().mesh.name
-						+ " and " + (side.renderer.material.color.g == 1 ? "green" : "purple") + bursts);
-				}
+				string bursts = "";
+				foreach (Transform burst in side)
+					bursts += "; " + burst.gameObject.name + " burst at " + burst.position + " moving " + burst.particleEmitter.worldVelocity;
+				Console.WriteLine(job + " Jump " + press + ": " + side.gameObject.name + " " + side.gameObject.GetComponent<MeshFilter>().mesh.name
+					+ " and " + (side.renderer.material.color.g == 1 ? "green" : "purple") + bursts);
 			}
 		}
 	}
