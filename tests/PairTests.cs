@@ -5,11 +5,12 @@ public class PairTests : Scene
 {
 	StickyParent pair;
 	NewSticky a, b;
-	Collider wall = Scenes.Wall();
+	Collider wall;
 
 	public PairTests()
 	{
 		(pair, a, b) = Scenes.Pair();
+		wall = Scenes.Wall();
 	}
 
 	int Count<T>() { return pair.gameObject.GetComponents(typeof(T)).Length; }
