@@ -174,7 +174,7 @@ public static class Program
 		}
 	}
 
-	static string Name(UnityEngine.Object thing) { return thing ? thing.name ?? "present" : "none"; }
+	static string Name(UnityEngine.Object thing) { return thing ? thing.name ?? "present" : "null"; }
 
 	static int Children(Component thing)
 	{
