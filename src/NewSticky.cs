@@ -92,9 +92,10 @@ public class NewSticky : MonoBehaviour
 
 	public void OnCollisionStay(Collision c)
 	{
-		// Repeated every frame of contact, so the ball still latches if it became sticky while
-		// already touching.
-		OnCollisionEnter(c);
+		// Repeated every frame of contact while sticky, so the ball still latches if it became
+		// sticky while already touching; a bouncy ball's contact plays its bounce once, on enter.
+		if (sticky)
+			OnCollisionEnter(c);
 	}
 	
 	/// <summary>

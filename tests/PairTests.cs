@@ -53,6 +53,9 @@ public class PairTests : Scene
 		Hit(a);
 		Assert.EndsWith("play bounce at (1, 0, 0)\n", console.ToString());
 		Assert.Equal(1, Count<HingeJoint>());
+		string bounced = console.ToString();
+		pair.SendMessage("OnCollisionStay", Scenes.Hit(b.collider, wall));
+		Assert.Equal(bounced, console.ToString());
 
 		Rigidbody body = wall.gameObject.AddComponent<Rigidbody>();
 		Engine.Frame(dt, "Jump");
