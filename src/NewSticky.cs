@@ -106,7 +106,7 @@ public class NewSticky : MonoBehaviour
 	{
 		speed = Mathf.Max(speed - Time.deltaTime * motor_drag, min_speed);
 		debugspeed = speed;
-		if(Input.GetButtonDown("Jump"))
+		if(enable && Input.GetButtonDown("Jump"))
 		{
 			Switch();
 		}

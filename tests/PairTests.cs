@@ -137,8 +137,9 @@ public class PairTests : Scene
 		pair.SendMessage("DisableBoth");
 		Assert.False(a.stuck);
 		Assert.Equal(1, Count<ConstantForce>());
-		Engine.Frame(dt);
+		Engine.Frame(dt, "Jump");
 		Assert.Null(pair.hingeJoint);
+		Assert.True(a.sticky && !b.sticky);
 
 		string before = console.ToString();
 		Hit(a);
