@@ -423,9 +423,3 @@ namespace UnityEngine
 		public static void Log(object message) { Console.WriteLine(message); }
 	}
 }
-
-namespace UnityEngine.Internal
-{
-	// Only the namespace is used (by SwitchandSpurt's using directive).
-	internal static class Namespace { }
-}
