@@ -31,9 +31,9 @@ public class Sticky : MonoBehaviour
 		{
 			// The clone spawns distance units along local X and copies every component of this
 			// object.
-			Transform tmp = (Transform)Instantiate(transform, transform.position + 
+			Transform clone = (Transform)Instantiate(transform, transform.position + 
 				transform.TransformDirection(new Vector3(distance, 0, 0)), transform.rotation);
-			other = (Sticky)tmp.GetComponent(typeof(Sticky));
+			other = (Sticky)clone.GetComponent(typeof(Sticky));
 			other.sticky = false;
 			other.physics_material = physics_material;
 			other.other = (Sticky)gameObject.GetComponent(typeof(Sticky));
@@ -41,7 +41,7 @@ public class Sticky : MonoBehaviour
 			other.distance = distance;
 			// The clone's copied FixedJoint is removed so that only the original links the two
 			// balls.
-			Destroy(tmp.GetComponent(typeof(FixedJoint)));
+			Destroy(clone.GetComponent(typeof(FixedJoint)));
 			Joint joint = (Joint)gameObject.GetComponent(typeof(FixedJoint));
 			joint.connectedBody = other.rigidbody;
 		}
@@ -142,14 +142,13 @@ public class Sticky : MonoBehaviour
 		// All fixed joints are cleared first so that only the new sticky ball holds one.
 		foreach(Component each in gameObject.GetComponents(typeof(FixedJoint)))
 		{
-			FixedJoint joint = (FixedJoint)each;
-			Destroy(joint);
+			Destroy(each);
 		}
 		//building new joint
 		if(sticky)
 		{
-			FixedJoint tmp = gameObject.AddComponent<FixedJoint>();
-			tmp.connectedBody = other.rigidbody;
+			FixedJoint joint = gameObject.AddComponent<FixedJoint>();
+			joint.connectedBody = other.rigidbody;
 		}
 	}
 }
