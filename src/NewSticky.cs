@@ -68,7 +68,7 @@ public class NewSticky : MonoBehaviour
 			    // With no rigidbody on the surface, the hinge is anchored to a fixed point in
 			    // world space.
 			    joint.connectedBody = (c.rigidbody) ? c.rigidbody : null;
-			    joint.axis = new Vector3(0,0,1);
+			    joint.axis = Vector3.forward;
 			    joint.anchor = transform.localPosition;
 			    JointMotor motor = joint.motor;
 			    motor.freeSpin = true;

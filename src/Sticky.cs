@@ -61,8 +61,8 @@ public class Sticky : MonoBehaviour
 		    HingeJoint joint = gameObject.AddComponent<HingeJoint>();
 		    //Connect to the other ball
 		    joint.connectedBody = other.rigidbody;
-		    joint.axis = new Vector3(0,0,1);
-		    joint.anchor = new Vector3(0,0,0);
+		    joint.axis = Vector3.forward;
+		    joint.anchor = Vector3.zero;
 		    JointMotor motor = joint.motor;
 		    motor.freeSpin = true;
 		    joint.motor = motor;
