@@ -1,4 +1,4 @@
-// The scenes of ../shared/jobs.md, built in code as the engine would load them: GameObjects, their
+// The scenes of the game, built in code as the engine would load them: GameObjects, their
 // components and the fields a scene sets. The example and the tests both build them here.
 using System;
 using UnityEngine;

@@ -18,7 +18,7 @@ public class PairTests : Scene
 	void Hit(NewSticky ball) { pair.SendMessage("OnCollisionEnter", Scenes.Hit(ball.collider, wall)); }
 
 	[Fact]
-	public void J1_PairStarts()
+	public void PairStarts()
 	{
 		NewSticky.speed = 0;
 		Engine.Frame(dt);
@@ -32,7 +32,7 @@ public class PairTests : Scene
 	}
 
 	[Fact]
-	public void J2_StickyBallLatches_BouncyBallBounces()
+	public void StickyBallLatches_BouncyBallBounces()
 	{
 		Engine.Frame(dt);
 		Hit(a);
@@ -64,7 +64,7 @@ public class PairTests : Scene
 	}
 
 	[Fact]
-	public void J3_JumpSwitchesThePair()
+	public void JumpSwitchesThePair()
 	{
 		Engine.Frame(dt);
 		Hit(a);
@@ -99,7 +99,7 @@ public class PairTests : Scene
 	}
 
 	[Fact]
-	public void J4_SpinFollowsItsDirection()
+	public void SpinFollowsItsDirection()
 	{
 		Engine.Frame(dt);
 		pair.rigidbody.angularVelocity = new Vector3(0, 0, 2);
@@ -129,7 +129,7 @@ public class PairTests : Scene
 	}
 
 	[Fact]
-	public void J5_ControlOffAndOn()
+	public void ControlOffAndOn()
 	{
 		Engine.Frame(dt);
 		Hit(a);

@@ -5,7 +5,7 @@ using Xunit;
 public class RespawnLoversScaleTests : Scene
 {
 	[Fact]
-	public void J7_RespawnPitSendsThePairBack_OnlyForAPlayer()
+	public void RespawnPitSendsThePairBack_OnlyForAPlayer()
 	{
 		RespawnPit pit = Scenes.Pit();
 		var (pair, a, _) = Scenes.Pair();
@@ -25,7 +25,7 @@ public class RespawnLoversScaleTests : Scene
 	}
 
 	[Fact]
-	public void J8_LoversBallPinnedUntilReleased()
+	public void LoversBallPinnedUntilReleased()
 	{
 		RotateLovers lovers = Scenes.Lovers();
 		Transform center = lovers.ballCenter;
@@ -45,7 +45,7 @@ public class RespawnLoversScaleTests : Scene
 	}
 
 	[Fact]
-	public void J9_ScaleMeShrinksLarge_GrowsSmallAfterAFrame()
+	public void ScaleMeShrinksLarge_GrowsSmallAfterAFrame()
 	{
 		ScaleMe shrinking = Scenes.Scaled(1), growing = Scenes.Scaled(0.5f);
 		Engine.Frame(dt);

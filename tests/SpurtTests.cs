@@ -37,13 +37,13 @@ public class SpurtTests : Scene
 	}
 
 	[Fact]
-	public void J10_JumpSwapsMeshesAndColours_AndSpurts()
+	public void JumpSwapsMeshesAndColours_AndSpurts()
 	{
 		TwoPresses(Array.ConvertAll(Scenes.MeshSpurt().objects, side => side.transform), true);
 	}
 
 	[Fact]
-	public void J11_JumpSwapsColours_AndSpurtsThroughTheRuntimes()
+	public void JumpSwapsColours_AndSpurtsThroughTheRuntimes()
 	{
 		TwoPresses(Scenes.ColourSpurt().mats, false);
 	}

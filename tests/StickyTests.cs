@@ -14,7 +14,7 @@ public class StickyTests : Scene
 	}
 
 	[Fact]
-	public void J6_OlderPairClonesLatchesFollowsAndSwitches()
+	public void OlderPairClonesLatchesFollowsAndSwitches()
 	{
 		Near(new Vector3(5, 0, 0), clone.transform.position);
 		Assert.False(clone.sticky);
