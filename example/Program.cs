@@ -143,7 +143,7 @@ public static class Program
 				Console.WriteLine("After the first frame: scale " + scaled[0].transform.localScale + " and " + scaled[1].transform.localScale);
 		}
 		for (int i = 0; i < 2; i++)
-			Console.WriteLine("" + (i == 0 ? "Shrinking" : "Growing") + " object stopped at scale " + scaled[i].transform.localScale
+			Console.WriteLine((i == 0 ? "Shrinking" : "Growing") + " object stopped at scale " + scaled[i].transform.localScale
 				+ ", magnitude " + scaled[i].transform.localScale.magnitude.ToString("0.###") + ", after " + steps[i] + " steps");
 	}
 
