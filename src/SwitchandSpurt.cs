@@ -35,7 +35,7 @@ public class SwitchandSpurt : MonoBehaviour
                 looker.LookAt(transform);
                 // The burst spawns 5 units from the object along the direction to this transform,
                 // e.g. an object 20 units away starts its burst 15 units from here.
-                Transform greenSpurt = (Transform) UnityEngine.Object.Instantiate(greenParticles, mats[0].position + looker.forward * 5, Quaternion.identity);
+                Transform greenSpurt = (Transform)Instantiate(greenParticles, mats[0].position + looker.forward * 5, Quaternion.identity);
                 // The emitter is read and written by name at runtime, so a misspelt property name
                 // fails only when the button is pressed, not at compile time.
                 object greenEmitter = RuntimeServices.GetProperty(greenSpurt, "particleEmitter");
@@ -45,7 +45,7 @@ public class SwitchandSpurt : MonoBehaviour
                 UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[] {new UnityRuntimeServices.MemberValueTypeChange(greenSpurt, "particleEmitter", greenEmitter)});
                 looker.position = mats[1].position;
                 looker.LookAt(transform);
-                Transform purpleSpurt = (Transform) UnityEngine.Object.Instantiate(purpleParticles, mats[1].position + looker.forward * 5, Quaternion.identity);
+                Transform purpleSpurt = (Transform)Instantiate(purpleParticles, mats[1].position + looker.forward * 5, Quaternion.identity);
                 object purpleEmitter = RuntimeServices.GetProperty(purpleSpurt, "particleEmitter");
                 RuntimeServices.SetProperty(purpleEmitter, "worldVelocity", looker.forward * 5);
                 UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[] {new UnityRuntimeServices.MemberValueTypeChange(purpleSpurt, "particleEmitter", purpleEmitter)});
@@ -58,13 +58,13 @@ public class SwitchandSpurt : MonoBehaviour
             {
                 looker.position = mats[1].position;
                 looker.LookAt(transform);
-                Transform greenSpurt = (Transform) UnityEngine.Object.Instantiate(greenParticles, mats[1].position + looker.forward * 5, Quaternion.identity);
+                Transform greenSpurt = (Transform)Instantiate(greenParticles, mats[1].position + looker.forward * 5, Quaternion.identity);
                 object greenEmitter = RuntimeServices.GetProperty(greenSpurt, "particleEmitter");
                 RuntimeServices.SetProperty(greenEmitter, "worldVelocity", looker.forward * 5);
                 UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[] {new UnityRuntimeServices.MemberValueTypeChange(greenSpurt, "particleEmitter", greenEmitter)});
                 looker.position = mats[0].position;
                 looker.LookAt(transform);
-                Transform purpleSpurt = (Transform) UnityEngine.Object.Instantiate(purpleParticles, mats[0].position + looker.forward * 5, Quaternion.identity);
+                Transform purpleSpurt = (Transform)Instantiate(purpleParticles, mats[0].position + looker.forward * 5, Quaternion.identity);
                 object purpleEmitter = RuntimeServices.GetProperty(purpleSpurt, "particleEmitter");
                 RuntimeServices.SetProperty(purpleEmitter, "worldVelocity", looker.forward * 5);
                 UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[] {new UnityRuntimeServices.MemberValueTypeChange(purpleSpurt, "particleEmitter", purpleEmitter)});
