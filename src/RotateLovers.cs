@@ -8,12 +8,7 @@ public class RotateLovers : MonoBehaviour
 {
 	public Transform ballCenter;
 	
-	public bool stop;
-	
-	public RotateLovers()
-	{
-		stop = true;
-	}
+	public bool stop = true;
 	
 	/// <summary>
 	/// Pins ballCenter to hit every frame until DieAgain sets stop.

@@ -6,11 +6,7 @@ using UnityEngine;
 [System.Serializable]
 public class ScaleMe : MonoBehaviour
 {
-	public float speedy;
-	public ScaleMe()
-	{
-		speedy = 0.02f;
-	}
+	public float speedy = 0.02f;
 	
 	public void Start()
 	{

@@ -4,16 +4,11 @@ using UnityEngine;
 [System.Serializable]
 public class StickyParent : MonoBehaviour
 {
-	public int motor_direction;
-	public ConstantForce cforce;
-	
 	// Initialize motor direction flag
-	public StickyParent()
-	{
-		// The sign sets the direction and the magnitude sets the torque strength;
-		// SetMotorDirection keeps only the magnitude.
-		motor_direction = -10;
-	}
+	// The sign sets the direction and the magnitude sets the torque strength;
+	// SetMotorDirection keeps only the magnitude.
+	public int motor_direction = -10;
+	public ConstantForce cforce;
 	
 	public void OnCollisionEnter(Collision c)
 	{

@@ -8,12 +8,7 @@ public class SwitchMeshAndSpurt : MonoBehaviour
 	public Transform purpleParticles;
 	public GameObject[] objects;
 	public Transform looker;
-	public int whichPurple;
-	// Use this for initialization
-	public SwitchMeshAndSpurt()
-	{
-		whichPurple = 0;
-	}
+	public int whichPurple = 0;
 	public void Update () {
 	
 		// Each jump swaps meshes and colours between the two objects, so their look follows the
