@@ -4,7 +4,6 @@ using UnityEngine;
 [System.Serializable]
 public class StickyParent : MonoBehaviour
 {
-	// Initialize motor direction flag
 	// The sign sets the direction and the magnitude sets the torque strength;
 	// SetMotorDirection keeps only the magnitude.
 	public int motor_direction = -10;
